@@ -27,7 +27,7 @@ public partial class manage_Page_PageAudit : CustomerPageAction
 		Call.SetBreadCrumb(Master, "<li><a href='" + CustomerPageAction.customPath2 + "I/Main.aspx'>工作台</a></li><li><a href='PageManage.aspx'>企业黄页</a></li><li><a href='PageManage.aspx'>黄页管理</a></li><li class='active'>黄页用户列表</li>" + Call.GetHelp(87));
         //查询条件
         string KeyWord = DataSecurity.FilterBadChar(Request.Form["keyword"]);      //查询的关键词，显示查询的关键词
-        string ModeFileds = DataSecurity.FilterBadChar(Request.Form["modefileds"]); //查询的条件
+        string ModeFileds = DataSecurity.FilterBadChar(Request.Form[modefileds.UniqueID]); //查询的条件
         string HideModel = DataSecurity.FilterBadChar(Request.QueryString["formodefileds"]); //分页时重复查询条件
         if (ModeFileds == "" && HideModel != "")
         {
@@ -41,9 +41,9 @@ public partial class manage_Page_PageAudit : CustomerPageAction
         //分页
         int CurrentPage;   //接收当前页
         int DowmPage;      //手动分页
-        if (Request.Form["DropDownList1"] != null)
+        if (Request.Form[DropDownList1.UniqueID] != null)
         {
-            DowmPage = Convert.ToInt32(Request.Form["DropDownList1"]);
+            DowmPage = Convert.ToInt32(Request.Form[DropDownList1.UniqueID]);
         }
         else
         {
@@ -52,7 +52,7 @@ public partial class manage_Page_PageAudit : CustomerPageAction
         CurrentPage = DowmPage;
         if (CurrentPage <= 0) { CurrentPage = 1; }
         //顶部下拉搜索
-        int quicksouchs = DataConverter.CLng(Request.Form["quicksouch"]);
+        int quicksouchs = DataConverter.CLng(Request.Form[this.quicksouch.UniqueID]);
         int quicksouch = DataConverter.CLng(Request.QueryString["quicksouch"]);
         int ModelID = DataConverter.CLng(Request.QueryString["ModelID"]);
         if (quicksouchs == 0 && quicksouch > 0)
@@ -111,7 +111,7 @@ public partial class manage_Page_PageAudit : CustomerPageAction
             }
             else
             {
-                tempwherestr = "and UserName like '%" + SqlKeyWord + "%'";
+                tempwherestr = " and UserName like '%" + SqlKeyWord + "%'";
             }
         }
         wherestr += tempwherestr;
@@ -146,8 +146,8 @@ public partial class manage_Page_PageAudit : CustomerPageAction
         Endpagenum = Pagecount;
         if (Pagecount <= CurrentPage) { PageDown = Pagecount; Downpage.Enabled = false; } else { Downpage.Enabled = true; }  //当前页等于或大于总页数，则下一页按钮不可点
         if (PageUp <= 0) { PageUp = 0; Nextpage.Enabled = false; } else { Nextpage.Enabled = true; }                          //上一页页码小于或=0，则上一页按钮不可点
-        tempwherestr = !string.IsNullOrEmpty(KeyWord) ? "&keytxt=" + KeyWord : "";
-        Toppage.Text = "<a href=?Currentpage=0&quicksouch=" + quicksouchs + tempwherestr + ">首页</a>";
+        tempwherestr = "&ModelID=" + ModelID + (!string.IsNullOrEmpty(KeyWord) ? "&keytxt=" + KeyWord : "");
+        Toppage.Text = "<a href=?Currentpage=0&quicksouch=" + quicksouchs + "&formodefileds=" + ModeFileds + tempwherestr + ">首页</a>";
         Nextpage.Text = "<a href=?Currentpage=" + PageUp.ToString() + "&quicksouch=" + quicksouchs + "&formodefileds=" + ModeFileds + tempwherestr + ">上一页</a>";
         Downpage.Text = "<a href=?Currentpage=" + PageDown.ToString() + "&quicksouch=" + quicksouchs + "&formodefileds=" + ModeFileds + tempwherestr + ">下一页</a>";
         Endpage.Text = "<a href=?Currentpage=" + Endpagenum.ToString() + "&quicksouch=" + quicksouchs + "&formodefileds=" + ModeFileds + tempwherestr + ">尾页</a>";
