@@ -25,7 +25,7 @@ http {
 CONF
 nginx -c "$RUN/nginx.conf" &
 NPID=$!
-trap 'kill $FPID $NPID; exit' INT TERM
+trap exit INT TERM
 trap 'kill $FPID $NPID 2>/dev/null; rm -rf "$RUN"' EXIT
 echo "http://127.0.0.1:$PORT/PageAudit.aspx"
 wait
