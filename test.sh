@@ -9,12 +9,8 @@ URL=http://127.0.0.1:18080/PageAudit.aspx
 CK='AdminName=admin; AdminPwd=7fef6171469e80d32c0559f88b377245'
 for i in $(seq 180); do curl -sf -o /dev/null "$URL" && break; sleep 1; done
 P=0 F=0
-# get QUERY：像浏览器一样把查询串编码后请求
-get() {
-    local a=() f
-    for f in ${1//&/ }; do a+=(--data-urlencode "${f#\?}"); done
-    R=$(curl -s -G -b "$CK" "${a[@]}" "$URL")
-}
+# get QUERY：请求页面（QUERY已编码，如页面上的分页链接）
+get() { R=$(curl -s -b "$CK" "$URL$1"); }
 # post QUERY NAME=VALUE...：带上当前页面的隐藏字段，回发到 QUERY
 post() {
     local q=$1 a=() f
@@ -53,6 +49,7 @@ get '?menu=cancel&id=1'; ok '取消审核' '[ "$(db "select Status from ZL_Pager
 get '?menu=del&id=3'; ok '删除' 'has 操作成功 && [ "$(db "select count(*) from ZL_Pagereg where ID=3")$(db "select count(*) from ZL_CommonModel where GeneralID=3")$(db "select count(*) from ZL_Reg_Shop where ID=1")" = 000 ]'
 
 get; post '' act=1 Item=4 Item=6 ctl00\$Content\$Button2=执行; ok '批量审核' 'has 操作成功 && [ "$(db "select group_concat(Status) from ZL_Pagereg where ID in (4,6)")" = 99,99 ]'
+get; post '' act=1 Item=4 ctl00\$Content\$Button2=执行; ok '再审核已审核的黄页' 'has 操作成功'
 get; post '' act=2 Item=5 Item=8 ctl00\$Content\$Button2=执行; ok '批量取消审核' 'has 操作成功 && [ "$(db "select group_concat(Status) from ZL_Pagereg where ID in (5,8)")" = 0,0 ]'
 get; post '' act=3 Item=9 Item=10 ctl00\$Content\$Button2=执行; ok '批量删除' 'has 操作成功 && [ "$(db "select count(*) from ZL_Pagereg where ID in (9,10)")" = 0 ]'
 B=$(db "select group_concat(ID||Status) from ZL_Pagereg")

@@ -146,7 +146,7 @@ public partial class manage_Page_PageAudit : CustomerPageAction
         Endpagenum = Pagecount;
         if (Pagecount <= CurrentPage) { PageDown = Pagecount; Downpage.Enabled = false; } else { Downpage.Enabled = true; }  //当前页等于或大于总页数，则下一页按钮不可点
         if (PageUp <= 0) { PageUp = 0; Nextpage.Enabled = false; } else { Nextpage.Enabled = true; }                          //上一页页码小于或=0，则上一页按钮不可点
-        tempwherestr = "&ModelID=" + ModelID + (!string.IsNullOrEmpty(KeyWord) ? "&keytxt=" + KeyWord : "");
+        tempwherestr = "&ModelID=" + ModelID + (!string.IsNullOrEmpty(KeyWord) ? "&keytxt=" + HttpUtility.UrlEncode(KeyWord) : "");
         Toppage.Text = "<a href=?Currentpage=0&quicksouch=" + quicksouchs + "&formodefileds=" + ModeFileds + tempwherestr + ">首页</a>";
         Nextpage.Text = "<a href=?Currentpage=" + PageUp.ToString() + "&quicksouch=" + quicksouchs + "&formodefileds=" + ModeFileds + tempwherestr + ">上一页</a>";
         Downpage.Text = "<a href=?Currentpage=" + PageDown.ToString() + "&quicksouch=" + quicksouchs + "&formodefileds=" + ModeFileds + tempwherestr + ">下一页</a>";
@@ -177,7 +177,7 @@ public partial class manage_Page_PageAudit : CustomerPageAction
         else if (operate == "del")
         {
             DataTable modeltable = bll.SelectTableName("ZL_CommonModel", "where GeneralID=" + TitleID + " and TableName like 'ZL_Reg_%'");
-            int generalid = DataConverter.CLng(modeltable.Rows[0]["GeneralID"]);
+            int generalid = modeltable.Rows.Count > 0 ? DataConverter.CLng(modeltable.Rows[0]["GeneralID"]) : 0;
             cll.DelContent(generalid);
             Response.Write("<script language=javascript>alert('操作成功!');location.href='PageAudit.aspx';</script>");
         }

@@ -99,11 +99,11 @@ namespace ZoomLa.BLL
     public class B_User
     {
         /// <summary>
-        /// 审核（status为1，Status=99）或取消审核（status为0，Status=0）ids所列黄页用户；无改动时返回false
+        /// 审核（status为1，Status=99）或取消审核（status为0，Status=0）ids所列黄页用户；无此ID时返回false
         /// </summary>
         public bool Audit(string ids, int status, int type)
         {
-            return DBHelper.Execute("update ZL_Pagereg set Status=@p0 where Status<>@p0 and ','||@p1||',' like '%,'||ID||',%'", status == 1 ? 99 : 0, ids) > 0;
+            return DBHelper.Execute("update ZL_Pagereg set Status=@p0 where ','||@p1||',' like '%,'||ID||',%'", status == 1 ? 99 : 0, ids) > 0;
         }
     }
 
