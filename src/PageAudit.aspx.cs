@@ -40,16 +40,14 @@ public partial class manage_Page_PageAudit : CustomerPageAction
 
         //分页
         int CurrentPage;   //接收当前页
-        int DowmPage;      //手动分页
         if (Request.Form[DropDownList1.UniqueID] != null)
         {
-            DowmPage = Convert.ToInt32(Request.Form[DropDownList1.UniqueID]);
+            CurrentPage = Convert.ToInt32(Request.Form[DropDownList1.UniqueID]);   //手动分页
         }
         else
         {
-            DowmPage = Convert.ToInt32(Request.QueryString["CurrentPage"]);
+            CurrentPage = Convert.ToInt32(Request.QueryString["CurrentPage"]);
         }
-        CurrentPage = DowmPage;
         if (CurrentPage <= 0) { CurrentPage = 1; }
         //顶部下拉搜索
         int quicksouchs = DataConverter.CLng(Request.Form[this.quicksouch.UniqueID]);
@@ -107,7 +105,7 @@ public partial class manage_Page_PageAudit : CustomerPageAction
             string SqlKeyWord = KeyWord.Replace("'", "''");
             if (ModeFileds != "UserName")
             {
-                tempwherestr = " and InfoID in (select ID from " + mll.GetModelById(ModelID).TableName.ToString() + " where " + ModeFileds + " like '%" + SqlKeyWord + "%')";
+                tempwherestr = " and InfoID in (select ID from " + mll.GetModelById(ModelID).TableName + " where " + ModeFileds + " like '%" + SqlKeyWord + "%')";
             }
             else
             {
@@ -139,18 +137,16 @@ public partial class manage_Page_PageAudit : CustomerPageAction
         int Pagecount;     //总页数
         int PageUp;        //上一页
         int PageDown;      //下一页
-        int Endpagenum;    //尾页
         Pagecount = pdssoft.PageCount;
         PageUp = CurrentPage - 1;
         PageDown = CurrentPage + 1;
-        Endpagenum = Pagecount;
         if (Pagecount <= CurrentPage) { PageDown = Pagecount; Downpage.Enabled = false; } else { Downpage.Enabled = true; }  //当前页等于或大于总页数，则下一页按钮不可点
         if (PageUp <= 0) { PageUp = 0; Nextpage.Enabled = false; } else { Nextpage.Enabled = true; }                          //上一页页码小于或=0，则上一页按钮不可点
         tempwherestr = "&ModelID=" + ModelID + (!string.IsNullOrEmpty(KeyWord) ? "&keytxt=" + HttpUtility.UrlEncode(KeyWord) : "");
         Toppage.Text = "<a href=?Currentpage=0&quicksouch=" + quicksouchs + "&formodefileds=" + ModeFileds + tempwherestr + ">首页</a>";
         Nextpage.Text = "<a href=?Currentpage=" + PageUp.ToString() + "&quicksouch=" + quicksouchs + "&formodefileds=" + ModeFileds + tempwherestr + ">上一页</a>";
         Downpage.Text = "<a href=?Currentpage=" + PageDown.ToString() + "&quicksouch=" + quicksouchs + "&formodefileds=" + ModeFileds + tempwherestr + ">下一页</a>";
-        Endpage.Text = "<a href=?Currentpage=" + Endpagenum.ToString() + "&quicksouch=" + quicksouchs + "&formodefileds=" + ModeFileds + tempwherestr + ">尾页</a>";
+        Endpage.Text = "<a href=?Currentpage=" + Pagecount.ToString() + "&quicksouch=" + quicksouchs + "&formodefileds=" + ModeFileds + tempwherestr + ">尾页</a>";
         Nowpage.Text = CurrentPage.ToString();              //当前页
         PageSize.Text = Pagecount.ToString();               //总页数
         //手动选择页
