@@ -26,8 +26,8 @@
         </asp:Repeater>
     </table>
     共 <asp:Label ID="Allnum" runat="server" /> 条
-    <asp:Label ID="Toppage" runat="server" /> <asp:Label ID="Nextpage" runat="server" /> <asp:Label ID="Downpage" runat="server" /> <asp:Label ID="Endpage" runat="server" />
-    第 <asp:Label ID="Nowpage" runat="server" />/<asp:Label ID="PageSize" runat="server" /> 页
+    <asp:Label ID="Toppage" runat="server" /> <asp:Label ID="Uppage" runat="server" /> <asp:Label ID="Downpage" runat="server" /> <asp:Label ID="Endpage" runat="server" />
+    第 <asp:Label ID="Nowpage" runat="server" />/<asp:Label ID="Allpage" runat="server" /> 页
     转到 <asp:DropDownList ID="DropDownList1" runat="server" AutoPostBack="true" OnTextChanged="txtPage_TextChanged" /> 页
     <select name="act">
         <option value="0">选择操作</option>

@@ -141,14 +141,14 @@ public partial class manage_Page_PageAudit : CustomerPageAction
         PageUp = CurrentPage - 1;
         PageDown = CurrentPage + 1;
         if (Pagecount <= CurrentPage) { PageDown = Pagecount; Downpage.Enabled = false; } else { Downpage.Enabled = true; }  //当前页等于或大于总页数，则下一页按钮不可点
-        if (PageUp <= 0) { PageUp = 0; Nextpage.Enabled = false; } else { Nextpage.Enabled = true; }                          //上一页页码小于或=0，则上一页按钮不可点
+        if (PageUp <= 0) { PageUp = 0; Uppage.Enabled = false; } else { Uppage.Enabled = true; }                              //上一页页码小于或=0，则上一页按钮不可点
         tempwherestr = "&ModelID=" + ModelID + (!string.IsNullOrEmpty(KeyWord) ? "&keytxt=" + HttpUtility.UrlEncode(KeyWord) : "");
         Toppage.Text = "<a href=?Currentpage=0&quicksouch=" + quicksouchs + "&formodefileds=" + ModeFileds + tempwherestr + ">首页</a>";
-        Nextpage.Text = "<a href=?Currentpage=" + PageUp.ToString() + "&quicksouch=" + quicksouchs + "&formodefileds=" + ModeFileds + tempwherestr + ">上一页</a>";
+        Uppage.Text = "<a href=?Currentpage=" + PageUp.ToString() + "&quicksouch=" + quicksouchs + "&formodefileds=" + ModeFileds + tempwherestr + ">上一页</a>";
         Downpage.Text = "<a href=?Currentpage=" + PageDown.ToString() + "&quicksouch=" + quicksouchs + "&formodefileds=" + ModeFileds + tempwherestr + ">下一页</a>";
         Endpage.Text = "<a href=?Currentpage=" + Pagecount.ToString() + "&quicksouch=" + quicksouchs + "&formodefileds=" + ModeFileds + tempwherestr + ">尾页</a>";
         Nowpage.Text = CurrentPage.ToString();              //当前页
-        PageSize.Text = Pagecount.ToString();               //总页数
+        Allpage.Text = Pagecount.ToString();                //总页数
         //手动选择页
         if (!Page.IsPostBack)
         {
